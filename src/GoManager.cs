@@ -63,6 +63,9 @@ public class GoManager : MonoBehaviour
     float startHitTime;
 
     public int languageType;
+
+    //领导者碰到路人或其他领导者的距离
+    public float catchDistance = 1.5f;
     private void Awake()
     {
         _instance = this;
@@ -435,6 +438,64 @@ public class GoManager : MonoBehaviour
     }
 
     /// <summary>
+    /// 领导者带走身边的自由路人（玩家和敌人共用），返回加入的路人
+    /// </summary>
+    public List<Transform> GatherPedestrians(Transform lead, Transform store, int layer, Material skin)
+    {
+        List<Transform> joined = new List<Transform>();
+        for (int i = pedestrianList.childCount - 1; i >= 0; i--)
+        {
+            Transform pedestrian = pedestrianList.GetChild(i);
+            if (Vector3.Distance(pedestrian.position, lead.position) < catchDistance)
+            {
+                pedestrian.GetComponent<Pedestrian_Control>().JoinLead(lead, store, layer, skin);
+                joined.Add(pedestrian);
+            }
+        }
+        return joined;
+    }
+
+    /// <summary>
+    /// 领导者相遇（玩家和敌人共用）：人多的带走人少的队伍和人数，人少的出局；返回得到的人数
+    /// </summary>
+    public int MeetLeaders(Transform lead, int takeCount, Transform store, int layer, Material skin)
+    {
+        int gain = 0;
+        for (int i = 0; i < playerList.Count; i++)
+        {
+            Transform other = playerList[i];
+            if (other == lead || !other.gameObject.activeSelf || Vector3.Distance(other.position, lead.position) >= catchDistance)
+            {
+                continue;
+            }
+            Player_Control otherPlayer = other.GetComponent<Player_Control>();
+            EnemyAI_Control otherEnemy = other.GetComponent<EnemyAI_Control>();
+            int otherCount = otherPlayer != null ? otherPlayer.takeCount : otherEnemy.takeCount;
+            if (otherCount >= takeCount)
+            {
+                continue;
+            }
+            Transform otherStore = otherPlayer != null ? playerChlidGo : otherEnemy.childsStore;
+            while (otherStore.childCount > 0)
+            {
+                otherStore.GetChild(0).GetComponent<Pedestrian_Control>().JoinLead(lead, store, layer, skin);
+            }
+            gain += otherCount;
+            other.gameObject.SetActive(false);
+            if (otherPlayer != null)
+            {
+                otherPlayer.isPlayerBeing = false;
+                canvas.Find("GameBedPanel").gameObject.SetActive(true);
+            }
+            else
+            {
+                otherEnemy.isEnemyBeing = false;
+            }
+        }
+        return gain;
+    }
+
+    /// <summary>
     /// 创建人物特效
     /// </summary>
     /// <param name="target"></param>
@@ -519,12 +580,14 @@ public class GoManager : MonoBehaviour
     /// </summary>
     public void ShowBanner()
     {
+        AdsManager.instance.BannerShow();
     }
     /// <summary>
     /// 开启插屏
     /// </summary>
     public void ShowInertAd(int num)
     {
+        AdsManager.instance.CommonInsertAdsShow();
     }
 
     public void DelayedShowBanner(string str)

@@ -186,12 +186,16 @@ public class Manager : MonoBehaviour
 
 	public void ShowPopupHint(string Msg)
 	{
-		
+		SDKManager._instance.ShowHnit(Msg);
 	}
 
 	public void InterstitialPlay(int ggtp)
 	{
-		
+		if (SDKManager._instance.IsShowAd())
+		{
+			AdsManager.instance.CommonInsertAdsShow();
+			SDKManager._instance.ResetAdShowTimerCall("");
+		}
 	}
 	public void videoAd(int ggTP)
 	{

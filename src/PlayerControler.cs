@@ -131,9 +131,7 @@ public class PlayerControler : MonoBehaviour
             {
                 terget.transform.SetParent(UIControler.instence.enemys.transform);
                 Rigidbody rg = terget.gameObject.AddComponent<Rigidbody>();
-                // The second assignment replaces the first, so only Z rotation is frozen here.
-                rg.constraints = RigidbodyConstraints.FreezeRotationX;
-                rg.constraints = RigidbodyConstraints.FreezeRotationZ;
+                rg.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
                 terget.transform.GetComponent<CapsuleCollider>().enabled = true;
                 if (transform.childCount < 3)
                 {

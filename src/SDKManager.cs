@@ -78,7 +78,7 @@ public class SDKManager : MonoBehaviour
 	{
 		if (Manager._instance.ggType != 1)
 		{
-			_ = Manager._instance.ggType;
+			Manager._instance.getGG();
 		}
 	}
 	//播放广告更新广告计时器事件

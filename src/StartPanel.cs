@@ -274,8 +274,7 @@ public class StartPanel : MonoBehaviour
     public void OnLeftSelectColorButton()
     {
         AudioManager._instance.ButtonAudio_Play();
-        // In colour mode the selection wraps within 1 to 10. In hat mode it wraps within 1 to 13,
-        // so capLockList needs at least 13 entries.
+        // The selection wraps within 1 to 10 in both modes, one per capLockList entry.
         if (colorTogglel.isOn == true)
         {
             if (playerCapNum == 1)
@@ -338,7 +337,7 @@ public class StartPanel : MonoBehaviour
         {
             if (playerCapNum == 1)
             {
-                playerCapNum = 13;
+                playerCapNum = 10;
             }
             else
             {
@@ -377,8 +376,7 @@ public class StartPanel : MonoBehaviour
         AudioManager._instance.ButtonAudio_Play();
         if (colorTogglel.isOn == true)
         {
-            // Mirrors the left button: colour mode wraps 10 to 1 and hat mode wraps 13 to 1, with
-            // the same ad and save rules.
+            // Mirrors the left button: both modes wrap 10 to 1, with the same ad and save rules.
             if (playerCapNum == 10)
             {
                 playerCapNum = 1;
@@ -433,7 +431,7 @@ public class StartPanel : MonoBehaviour
         }
         else
         {
-            if (playerCapNum == 13)
+            if (playerCapNum == 10)
             {
                 playerCapNum = 1;
             }
@@ -447,6 +445,7 @@ public class StartPanel : MonoBehaviour
 
     public void ShowAdButton()
     {
+        AdButton.SetActive(AllManager.adNum != 0);
     }
 
     #region 挑战不成功激励视频广告逻辑

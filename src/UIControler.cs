@@ -151,10 +151,9 @@ public class UIControler : MonoBehaviour
         PlayerPrefs.SetInt("InRunMainScene", inMainSceneTimes);
         player = GameObject.Find("player").GetComponent<PlayerControler>();
         SetJlButton();
-        // When a name is already saved, a new random name is picked on every start. The index
-        // comes from AllManager.enemyNameArray's length but is also used on the English array, so
-        // both arrays must be the same length.
-        if (PlayerPrefs.HasKey("playerName"))
+        // A new random name is picked on every start. The index comes from
+        // AllManager.enemyNameArray's length but is also used on the English array, so both arrays
+        // must be the same length.
         {
             int nameIndex = UnityEngine.Random.Range(0, AllManager.enemyNameArray.Length);
             if (languageType == 0)
