@@ -70,22 +70,26 @@ namespace UnityEngine
 			Time.Reset(); Input.Clear(); Resources.Clear(); PlayerPrefs.Reload();
 		}
 
+		/// <summary>The scene's root objects, in order.</summary>
+		public static IReadOnlyList<GameObject> Roots() => roots.ToList();
 		internal static void AddRoot(GameObject go) { go.isRoot = true; if (!roots.Contains(go)) roots.Add(go); }
 		internal static void RemoveRoot(GameObject go) { go.isRoot = false; roots.Remove(go); }
 		internal static bool InScene(GameObject root) => root.isRoot;
 
-		static IEnumerable<Component> Tree(GameObject go, bool activeOnly)
+		static List<Component> Tree(GameObject go, bool activeOnly, List<Component> into = null)
 		{
-			if (activeOnly && !go.activeSelf_) yield break;
-			foreach (Component c in go.components.ToArray()) yield return c;
-			foreach (Transform child in go.transform.children.ToArray())
-				foreach (Component c in Tree(child.gameObject, activeOnly)) yield return c;
+			into ??= new List<Component>();
+			if (activeOnly && !go.activeSelf_) return into;
+			into.AddRange(go.components);
+			List<Transform> children = go.transform.children;
+			for (int i = 0; i < children.Count; i++) Tree(children[i].gameObject, activeOnly, into);
+			return into;
 		}
 
 		internal static void Activate(GameObject go)
 		{
 			if (loading) return;
-			foreach (Component c in Tree(go, true).ToList()) if (c.gameObject.activeInHierarchy) Awaken(c);
+			foreach (Component c in Tree(go, true)) if (c.gameObject.activeInHierarchy) Awaken(c);
 		}
 
 		internal static void Awaken(Component c)
@@ -117,10 +121,10 @@ namespace UnityEngine
 			if (m != null) Call(() => m.Invoke(c, args.Length == 0 ? null : args));
 		}
 
-		static void Call(Action a)
+		internal static void Call(Action a)
 		{
 			try { a(); }
-			catch (Exception e)
+			catch (Exception e) when (e is not OutOfMemoryException)
 			{
 				Exception inner = e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e;
 				errors.Add(inner);
@@ -145,20 +149,55 @@ namespace UnityEngine
 			co.resumeAt = co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : Time.time;
 		}
 
-		static List<MonoBehaviour> Live() =>
-			roots.ToArray().SelectMany(r => Tree(r, true)).OfType<MonoBehaviour>().Where(m => m.enabled_).ToList();
+		/// <summary>Every component of the scene's active objects.</summary>
+		internal static List<Component> Scene()
+		{
+			var all = new List<Component>();
+			foreach (GameObject root in roots.ToArray()) Tree(root, true, all);
+			return all;
+		}
+		static List<MonoBehaviour> Live(List<Component> scene) => scene.OfType<MonoBehaviour>().Where(m => m.enabled_).ToList();
+
+
+		/// <summary>A script type's frame messages, as fast calls.</summary>
+		internal sealed class Messages
+		{
+			public readonly Action<object> fixedUpdate, update, lateUpdate;
+			public Messages(Type type) { fixedUpdate = Compile(type, "FixedUpdate"); update = Compile(type, "Update"); lateUpdate = Compile(type, "LateUpdate"); }
+			static Action<object> Compile(Type type, string message)
+			{
+				MethodInfo m = FindMethod(type, message, 0);
+				if (m == null) return null;
+				var p = System.Linq.Expressions.Expression.Parameter(typeof(object));
+				return System.Linq.Expressions.Expression.Lambda<Action<object>>(
+					System.Linq.Expressions.Expression.Call(System.Linq.Expressions.Expression.Convert(p, type), m), p).Compile();
+			}
+		}
+		static readonly Dictionary<Type, Messages> messages = new Dictionary<Type, Messages>();
+		internal static Messages MessagesOf(Type type) => messages.TryGetValue(type, out Messages m) ? m : messages[type] = new Messages(type);
 
 		static void SendAll(List<MonoBehaviour> targets, string message, params object[] args)
 		{
 			foreach (MonoBehaviour mb in targets)
-				if (!mb.destroyed && mb.enabled_ && mb.gameObject.activeInHierarchy && (message == "Start" || mb.started)) Send(mb, message, args);
+				if (!mb.destroyed && mb.enabled_ && mb.started && mb.gameObject.activeInHierarchy) Send(mb, message, args);
+		}
+
+		static void SendFrame(List<MonoBehaviour> targets, Func<Messages, Action<object>> pick)
+		{
+			foreach (MonoBehaviour mb in targets)
+			{
+				Action<object> call = pick(mb.messages ??= MessagesOf(mb.GetType()));
+				if (call == null || mb.destroyed || !mb.enabled_ || !mb.started || !mb.gameObject.activeInHierarchy) continue;
+				try { call(mb); }
+				catch (Exception e) { errors.Add(e); Debug.Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+			}
 		}
 
 		/// <summary>Sends OnApplicationFocus to every script, as when the user leaves or returns to the app.</summary>
 		public static void SetFocus(bool focus)
 		{
 			focused = focus;
-			SendAll(Live(), "OnApplicationFocus", focus);
+			SendAll(Live(Scene()), "OnApplicationFocus", focus);
 		}
 
 		/// <summary>Runs one frame: queued messages, Start, FixedUpdate and physics, Update, Invoke, coroutines,
@@ -166,11 +205,13 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); Call(a); }
-			foreach (MonoBehaviour mb in Live())
+			List<Component> scene = Scene();
+			List<MonoBehaviour> live = Live(scene);
+			foreach (MonoBehaviour mb in live)
 				if (!mb.started && !mb.destroyed && mb.enabled_ && mb.gameObject.activeInHierarchy) { mb.started = true; Send(mb, "Start"); }
-			SendAll(Live(), "FixedUpdate");
-			Physics.Step(FrameTime);
-			SendAll(Live(), "Update");
+			SendFrame(live, m => m.fixedUpdate);
+			Physics.Step(scene, FrameTime);
+			SendFrame(live, m => m.update);
 			foreach (Invocation inv in invokes.ToArray())
 			{
 				if (inv.at > Time.time + 1e-4f || !invokes.Contains(inv)) continue;
@@ -182,7 +223,7 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines.ToArray())
 				if (!co.stopped && co.frame < frameCount && co.resumeAt <= Time.time + 1e-4f && !co.owner.destroyed) Step(co);
 			coroutines.RemoveAll(c => c.stopped);
-			SendAll(Live(), "LateUpdate");
+			SendFrame(live, m => m.lateUpdate);
 			foreach (AsyncOperation op in loadings.ToArray()) op.Advance();
 			Input.EndFrame();
 			foreach (var d in destroyQueue.ToArray())

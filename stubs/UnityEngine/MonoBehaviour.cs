@@ -21,6 +21,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		internal Engine.Messages messages;
 		public static void print(object message) => Debug.Log(message);
 
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, -1));

@@ -143,7 +143,17 @@ namespace UnityEngine
 		internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
 
 		public bool activeSelf => activeSelf_;
-		public bool activeInHierarchy => !destroyed && activeSelf_ && (transform.parent is null ? Engine.InScene(this) : transform.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy
+		{
+			get
+			{
+				for (GameObject g = this; ; g = g.transform.parent.gameObject)
+				{
+					if (g.destroyed || !g.activeSelf_) return false;
+					if (g.transform.parent is null) return g.isRoot;
+				}
+			}
+		}
 
 		public void SetActive(bool value)
 		{

@@ -55,9 +55,7 @@ namespace UnityEngine
 	{
 		public static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-		static IEnumerable<T> All<T>() where T : Component =>
-			Engine.roots.ToArray().SelectMany(r => Walk(r.transform)).SelectMany(t => t.gameObject.components.OfType<T>());
-		static IEnumerable<Transform> Walk(Transform t) => new[] { t }.Concat(t.children.ToArray().SelectMany(Walk));
+		static List<T> All<T>() where T : Component => Engine.Scene().OfType<T>().ToList();
 
 		/// <summary>The nearest enabled collider along the ray, skipping one that holds the origin.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
@@ -87,10 +85,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>One physics step: gravity pulls each body unless one of its own colliders stands on a ground box.</summary>
-		internal static void Step(float dt)
+		internal static void Step(List<Component> scene, float dt)
 		{
-			List<BoxCollider> grounds = All<BoxCollider>().Where(b => b.Live).ToList();
-			foreach (Rigidbody body in All<Rigidbody>().Where(b => !b.destroyed && b.gameObject.activeInHierarchy).ToList())
+			List<BoxCollider> grounds = scene.OfType<BoxCollider>().Where(b => b.Live).ToList();
+			foreach (Rigidbody body in scene.OfType<Rigidbody>().Where(b => !b.destroyed && b.gameObject.activeInHierarchy).ToList())
 			{
 				if (body.isKinematic) continue;
 				body.velocity += gravity * dt;

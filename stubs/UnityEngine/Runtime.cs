@@ -45,7 +45,7 @@ namespace UnityEngine
 		/// <summary>The user's data folder; a test may point it elsewhere.</summary>
 		public static string persistentDataPath
 		{
-			get => dataFolder ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity3d", "Game");
+			get => Directory.CreateDirectory(dataFolder ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity3d", "Game")).FullName;
 			set { dataFolder = value; PlayerPrefs.Reload(); }
 		}
 		/// <summary>The folder that holds Resources/.</summary>

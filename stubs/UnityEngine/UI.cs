@@ -17,7 +17,8 @@ namespace UnityEngine
 				if (target == null) continue;
 				object arg = argument ?? value;
 				MethodInfo m = Engine.FindMethod(target.GetType(), method, arg == null ? 0 : 1);
-				Engine.Send((Component)target, method, arg == null ? new object[0] : new[] { m.GetParameters()[0].ParameterType == typeof(bool) ? value ?? arg : arg });
+				if (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(bool) && value != null) arg = value;
+				Engine.Call(() => m.Invoke(target, arg == null ? null : new[] { arg }));
 			}
 		}
 		internal UnityEvent Remap(Func<Object, Object> map)
