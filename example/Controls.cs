@@ -12,7 +12,6 @@ public static class Controls
 	public static void Start(string scene)
 	{
 		Engine.Reset();
-		UnityPlayerActivity.Reset();
 		Scenes.Register();
 		Engine.LoadNow(scene);
 		Engine.Frame();

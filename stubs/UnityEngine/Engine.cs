@@ -62,12 +62,12 @@ namespace UnityEngine
 			foreach (GameObject go in roots.ToArray()) if (go.activeInHierarchy) Activate(go);
 		}
 
-		/// <summary>Clears every object, scene, resource and clock; for a fresh start.</summary>
+		/// <summary>Clears every object, scene, resource and clock (not the saved PlayerPrefs); for a fresh start.</summary>
 		public static void Reset()
 		{
 			roots.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); loadings.Clear(); nextFrame.Clear();
 			scenes.Clear(); errors.Clear(); pendingScene = -1; quit = false; focused = true; activeScene = null;
-			Time.Reset(); Input.Clear(); Resources.Clear(); PlayerPrefs.Reload();
+			Time.Reset(); Input.Clear(); Resources.Clear();
 		}
 
 		/// <summary>The scene's root objects, in order.</summary>

@@ -25,6 +25,9 @@ namespace UnityEngine
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		public override string ToString() => name;
 
+		/// <summary>The first active T in the scene.</summary>
+		public static T FindObjectOfType<T>() where T : Object => Engine.Scene().OfType<T>().FirstOrDefault();
+
 		public static void Destroy(Object obj) => Destroy(obj, 0);
 		public static void Destroy(Object obj, float t)
 		{
