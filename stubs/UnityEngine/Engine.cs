@@ -17,6 +17,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static int pendingScene = -1, frameCount;
+		static bool inFrame;
 		static bool loading;
 
 		public const float FrameTime = 0.02f;
@@ -145,7 +146,7 @@ namespace UnityEngine
 			bool more = false;
 			Call(() => more = co.routine.MoveNext());
 			if (!more) { co.stopped = true; return; }
-			co.frame = frameCount;
+			co.frame = inFrame ? frameCount : frameCount - 1;
 			co.resumeAt = co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : Time.time;
 		}
 
@@ -204,6 +205,7 @@ namespace UnityEngine
 		/// LateUpdate, then Destroy and a requested scene change.</summary>
 		public static void Frame()
 		{
+			inFrame = true;
 			foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); Call(a); }
 			List<Component> scene = Scene();
 			List<MonoBehaviour> live = Live(scene);
@@ -232,6 +234,7 @@ namespace UnityEngine
 			PlayerPrefs.Flush();
 			Time.Advance(FrameTime);
 			frameCount++;
+			inFrame = false;
 		}
 
 		/// <summary>Lets game time pass, frame by frame; while the app is left only the real clock moves.</summary>
