@@ -20,23 +20,26 @@ public static class Controls
 	/// <summary>Presses the active button or toggle of that name; false when there is none.</summary>
 	public static bool Press(string name)
 	{
-		GameObject go = GameObject.Find(name);
-		Toggle toggle = go?.GetComponent<Toggle>();
-		Button button = go?.GetComponent<Button>();
-		if (toggle != null)
+		bool found = false;
+		Engine.Frame(() =>
 		{
-			Toggle[] group = Build.toggleGroups.FirstOrDefault(g => g.Contains(toggle));
-			if (group == null) toggle.isOn = !toggle.isOn;
-			else if (!toggle.isOn)
+			GameObject go = GameObject.Find(name);
+			Toggle toggle = go?.GetComponent<Toggle>();
+			Button button = go?.GetComponent<Button>();
+			found = toggle != null || button != null;
+			if (toggle != null)
 			{
-				toggle.isOn = true;
-				foreach (Toggle other in group) if (other != toggle) other.isOn = false;
+				Toggle[] group = Build.toggleGroups.FirstOrDefault(g => g.Contains(toggle));
+				if (group == null) toggle.isOn = !toggle.isOn;
+				else if (!toggle.isOn)
+				{
+					toggle.isOn = true;
+					foreach (Toggle other in group) if (other != toggle) other.isOn = false;
+				}
 			}
-		}
-		else if (button != null) button.onClick.Invoke();
-		else return false;
-		Engine.Frame();
-		return true;
+			else button?.onClick.Invoke();
+		});
+		return found;
 	}
 
 	/// <summary>Taps the screen count times, a tenth of a second apart.</summary>

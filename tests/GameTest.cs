@@ -12,6 +12,8 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
+		// The Android side reports a Chinese system, as on the game's main market.
+		System.Globalization.CultureInfo.CurrentUICulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = new System.Globalization.CultureInfo("zh-CN");
 		Engine.echo = false;
 		Engine.ClearOutput();
 		Application.persistentDataPath = data;

@@ -201,9 +201,9 @@ namespace UnityEngine
 			SendAll(Live(Scene()), "OnApplicationFocus", focus);
 		}
 
-		/// <summary>Runs one frame: queued messages, Start, FixedUpdate and physics, Update, Invoke, coroutines,
-		/// LateUpdate, then Destroy and a requested scene change.</summary>
-		public static void Frame()
+		/// <summary>Runs one frame: queued messages, Start, the user's input (a UI press), FixedUpdate and physics,
+		/// Update, Invoke, coroutines, LateUpdate, then Destroy and a requested scene change.</summary>
+		public static void Frame(Action input = null)
 		{
 			inFrame = true;
 			foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); Call(a); }
@@ -211,6 +211,7 @@ namespace UnityEngine
 			List<MonoBehaviour> live = Live(scene);
 			foreach (MonoBehaviour mb in live)
 				if (!mb.started && !mb.destroyed && mb.enabled_ && mb.gameObject.activeInHierarchy) { mb.started = true; Send(mb, "Start"); }
+			if (input != null) Call(input);
 			SendFrame(live, m => m.fixedUpdate);
 			Physics.Step(scene, FrameTime);
 			SendFrame(live, m => m.update);
