@@ -57,7 +57,6 @@ namespace UnityEngine
 					break;
 				case "GetPayTypeNum":
 					if (paying) UnitySendMessage("AdsManager", "GetAdsClickCallBack", args[0].ToString());
-					else Engine.Print("[android] payment not made: nothing granted");
 					break;
 				case "getGtp":
 					UnitySendMessage("Manager", "setGGtype", adType);
