@@ -21,6 +21,20 @@ public class CityTests : GameTest
 		for (int i = 0; i < pedestrians; i++) Pedestrians.GetChild(i).position = new Vector3(300, 0, 300.5f);
 	}
 
+	/// <summary>During a round, an opponent with this count walks into the player, who has gathered some people.</summary>
+	static EnemyAI_Control Meet(int playerPeople, int enemyCount)
+	{
+		StartRound();
+		Wait(0.1f);
+		Bring(playerPeople);
+		Wait(0.05f);
+		EnemyAI_Control enemy = Enemies().First();
+		enemy.takeCount = enemyCount;
+		enemy.transform.position = new Vector3(300, 0, 301);
+		Wait(0.05f);
+		return enemy;
+	}
+
 	[Fact]
 	public void C1_StartScreenShowsARandomNameTheTopScoreAndTheLanguageTexts()
 	{
@@ -162,14 +176,7 @@ public class CityTests : GameTest
 	[Fact]
 	public void C5_TheLargerLeaderTakesTheSmallerOnesCrowdAndCount()
 	{
-		StartRound();
-		Wait(0.1f);
-		Bring(3);
-		Wait(0.05f);
-		EnemyAI_Control enemy = Enemies().First();
-		enemy.takeCount = 2;
-		enemy.transform.position = new Vector3(300, 0, 301);
-		Wait(0.05f);
+		EnemyAI_Control enemy = Meet(3, 2);
 		Assert.Equal(5, Player.takeCount);
 		Assert.False(enemy.isEnemyBeing);
 		Assert.False(enemy.gameObject.activeSelf);
@@ -219,13 +226,7 @@ public class CityTests : GameTest
 	[Fact]
 	public void C7_ThePlayerEatenSeesTheLoseScreen_ContinueReloads()
 	{
-		StartRound();
-		Wait(0.1f);
-		Bring(0);
-		EnemyAI_Control enemy = Enemies().First();
-		enemy.takeCount = 4;
-		enemy.transform.position = new Vector3(300, 0, 301);
-		Wait(0.05f);
+		Meet(0, 4);
 		Assert.False(Player.isPlayerBeing);
 		Assert.False(Player.gameObject.activeSelf);
 		Assert.True(Shown("GameBedPanel"));
