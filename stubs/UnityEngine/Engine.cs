@@ -2,6 +2,7 @@
 // Start, FixedUpdate, Update, LateUpdate, OnApplicationFocus), Invoke, coroutines, Destroy and scene changes.
 // The start program drives it: Engine.Frame() runs one frame of Time.deltaTime.
 using System.Collections;
+using System.Linq.Expressions;
 using System.Reflection;
 
 namespace UnityEngine
@@ -125,12 +126,13 @@ namespace UnityEngine
 		internal static void Call(Action a)
 		{
 			try { a(); }
-			catch (Exception e) when (e is not OutOfMemoryException)
-			{
-				Exception inner = e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e;
-				errors.Add(inner);
-				Debug.Log(inner.GetType().Name + ": " + inner.Message + "\n" + inner.StackTrace);
-			}
+			catch (Exception e) when (e is not OutOfMemoryException) { Report(e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e); }
+		}
+
+		static void Report(Exception e)
+		{
+			errors.Add(e);
+			Debug.Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
 		internal static Coroutine Run(MonoBehaviour owner, IEnumerator routine, string name)
@@ -159,7 +161,6 @@ namespace UnityEngine
 		}
 		static List<MonoBehaviour> Live(List<Component> scene) => scene.OfType<MonoBehaviour>().Where(m => m.enabled_).ToList();
 
-
 		/// <summary>A script type's frame messages, as fast calls.</summary>
 		internal sealed class Messages
 		{
@@ -169,9 +170,8 @@ namespace UnityEngine
 			{
 				MethodInfo m = FindMethod(type, message, 0);
 				if (m == null) return null;
-				var p = System.Linq.Expressions.Expression.Parameter(typeof(object));
-				return System.Linq.Expressions.Expression.Lambda<Action<object>>(
-					System.Linq.Expressions.Expression.Call(System.Linq.Expressions.Expression.Convert(p, type), m), p).Compile();
+				ParameterExpression p = Expression.Parameter(typeof(object));
+				return Expression.Lambda<Action<object>>(Expression.Call(Expression.Convert(p, type), m), p).Compile();
 			}
 		}
 		static readonly Dictionary<Type, Messages> messages = new Dictionary<Type, Messages>();
@@ -190,7 +190,7 @@ namespace UnityEngine
 				Action<object> call = pick(mb.messages ??= MessagesOf(mb.GetType()));
 				if (call == null || mb.destroyed || !mb.enabled_ || !mb.started || !mb.gameObject.activeInHierarchy) continue;
 				try { call(mb); }
-				catch (Exception e) { errors.Add(e); Debug.Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+				catch (Exception e) when (e is not OutOfMemoryException) { Report(e); }
 			}
 		}
 
