@@ -9,7 +9,7 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
 {
 	string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 	if (words.Length == 0 || words[0].StartsWith('#')) continue;
-	float Number(int i, float otherwise) => words.Length > i ? float.Parse(words[i], CultureInfo.InvariantCulture) : otherwise;
+	float Number(int i, float otherwise) => words.Length > i && float.TryParse(words[i], CultureInfo.InvariantCulture, out float n) ? n : otherwise;
 	switch (words[0])
 	{
 		case "press":
@@ -17,7 +17,7 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
 			break;
 		case "tap": Controls.Tap((int)Number(1, 1)); break;
 		case "drag": Controls.Drag(Number(1, 0), Number(2, 0), Number(3, 1)); break;
-		case "key": Controls.Key(Enum.Parse<KeyCode>(words.Length > 1 ? words[1] : "Escape", true)); break;
+		case "key" when Enum.TryParse(words.Length > 1 ? words[1] : "Escape", true, out KeyCode key): Controls.Key(key); break;
 		case "back": Controls.Key(KeyCode.Escape); break;
 		case "leave": Controls.Leave(); break;
 		case "return": Controls.Return(); break;

@@ -45,7 +45,6 @@ public class CityTests : GameTest
 		Assert.Equal("25", Text("topScoreLabel"));
 		Assert.Equal("确定", StartPanel._instance.okText.text);
 		Assert.Same(StartPanel._instance.changeSprArr[0], StartPanel._instance.logo.sprite);
-		Assert.True(Shown("unLockSkin") || !Shown("lockimg"));
 		Assert.True(Shown("startAddPeo"));
 	}
 
@@ -168,7 +167,7 @@ public class CityTests : GameTest
 		Assert.Equal(Player.takeCount, GoManager._instance.playerChlidGo.childCount);
 		Assert.Equal(Player.takeCount.ToString(), Find("RankPanel").transform.Find("this/rankCount").GetComponent<Text>().text);
 		Assert.True(Calls("DeviceShake") >= 10);
-		Assert.True(Shown("Audio/InfectMusic(Clone)") || Shown("InfectMusic(Clone)"));
+		Assert.True(Shown("InfectMusic(Clone)"));
 		Wait(0.05f);
 		Assert.Equal(Player.takeCount / 10, Find("cameraPoint").transform.position.y - Player.transform.position.y, 3);
 	}

@@ -43,7 +43,7 @@ namespace UnityEngine
 		{
 			string line = "[android] " + methodName + (args.Length > 0 ? " " + string.Join(" ", args) : "");
 			calls.Add(line);
-			Engine.Print(line);
+			Engine.Print(line, true);
 			switch (methodName)
 			{
 				case "GetAdNum":

@@ -275,9 +275,9 @@ namespace UnityEngine
 		/// <summary>Everything printed since the start (repeats of the line just before are folded away).</summary>
 		public static IReadOnlyList<string> output => printed;
 		public static bool echo = true;
-		internal static void Print(string line)
+		internal static void Print(string line, bool always = false)
 		{
-			if (line == last) return;
+			if (line == last && !always) return;
 			last = line;
 			printed.Add(line);
 			if (echo) Console.WriteLine(line);
