@@ -16,7 +16,7 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Component
 	{
 		public Material[] sharedMaterials = new Material[] { new Material("Default") };
-		bool instanced;
+		[NonSerialized] bool instanced;
 		/// <summary>This renderer's own copies of its materials, as Unity makes them on first use.</summary>
 		public Material[] materials
 		{
@@ -49,7 +49,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController = new RuntimeAnimatorController();
-		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+		[NonSerialized] readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 		public void SetInteger(string name, int value) => integers[name] = value;
 		public int GetInteger(string name) => integers.TryGetValue(name, out int v) ? v : 0;
 	}

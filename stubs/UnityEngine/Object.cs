@@ -88,7 +88,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = t.Assembly == stubs || f.IsPublic || f.IsDefined(typeof(SerializeField));
+					bool serialized = (t.Assembly == stubs || f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized;
 					if (serialized && !f.IsInitOnly) f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}
