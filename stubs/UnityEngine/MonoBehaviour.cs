@@ -16,7 +16,6 @@ namespace UnityEngine
 				if (value && gameObject != null && gameObject.activeInHierarchy) Engine.Awaken(this);
 			}
 		}
-		public bool isActiveAndEnabled => enabled_ && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -27,7 +26,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, -1));
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.Invocation(this, methodName, Time.time + time, repeatRate));
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
 
 		public Coroutine StartCoroutine(string methodName)
 		{

@@ -35,9 +35,6 @@ namespace UnityEngine
 			Engine.destroyQueue.Add((obj, Time.time + t));
 		}
 
-		public static Object Instantiate(Object original) => Clone(original, null, false);
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
@@ -133,7 +130,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool addToScene)
 		{

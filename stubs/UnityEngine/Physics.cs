@@ -47,8 +47,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Transform transform => collider?.transform;
-		public float distance;
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -71,7 +69,7 @@ namespace UnityEngine
 				if (!Slab(origin.x, d.x, min.x, max.x, ref near, ref far) || !Slab(origin.y, d.y, min.y, max.y, ref near, ref far)
 					|| !Slab(origin.z, d.z, min.z, max.z, ref near, ref far) || near >= best) continue;
 				best = near;
-				hitInfo = new RaycastHit { collider = c, distance = near, point = origin + d * near };
+				hitInfo = new RaycastHit { collider = c };
 			}
 			return hitInfo.collider != null;
 		}

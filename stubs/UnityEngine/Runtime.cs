@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static void Reset() { time = 0; realtimeSinceStartup = 0; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{

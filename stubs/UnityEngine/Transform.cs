@@ -56,7 +56,6 @@ namespace UnityEngine
 			set => localRotation = parent_ is null ? value : Quaternion.Inverse(parent_.rotation) * value;
 		}
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
 
 		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
