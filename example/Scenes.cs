@@ -112,10 +112,13 @@ public static class Scenes
 		ui.nameText = Label(mainObject.transform, "nameText");
 		ui.sound1 = Obj("sound1", mainObject.transform);
 		ui.sound2 = Obj("sound2", mainObject.transform, false);
-		Wire(ui.sound1, ui.sound2, "SetActive", true).onClick.AddPersistentListener(ui.sound1, "SetActive", false);
-		Wire(ui.sound2, ui.sound1, "SetActive", true).onClick.AddPersistentListener(ui.sound2, "SetActive", false);
-		ui.sound1.GetComponent<Button>().onClick.AddPersistentListener(ui, "setSound");
-		ui.sound2.GetComponent<Button>().onClick.AddPersistentListener(ui, "setSound");
+		// each sound icon swaps for the other and plays the click
+		foreach (var (icon, other) in new[] { (ui.sound1, ui.sound2), (ui.sound2, ui.sound1) })
+		{
+			Button button = Wire(icon, other, "SetActive", true);
+			button.onClick.AddPersistentListener(icon, "SetActive", false);
+			button.onClick.AddPersistentListener(ui, "setSound");
+		}
 		ui.click = Child<AudioSource>(managerObject.transform, "click");
 		ui.bgm = bgm;
 

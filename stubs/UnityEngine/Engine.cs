@@ -257,8 +257,8 @@ namespace UnityEngine
 			{
 				c.destroyed = true;
 				if (!(c is Transform)) c.gameObject.components.Remove(c);
-				invokes.RemoveAll(i => i.owner == c);
-				foreach (Coroutine co in coroutines) if (co.owner == c) co.stopped = true;
+				invokes.RemoveAll(i => ReferenceEquals(i.owner, c));
+				foreach (Coroutine co in coroutines) if (ReferenceEquals(co.owner, c)) co.stopped = true;
 			}
 			else obj.destroyed = true;
 		}

@@ -47,10 +47,14 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			foreach (var pair in map)
 				if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
-			if (parent != null) copy.transform.SetParent(parent, false);
-			else Engine.AddRoot(copy);
 			if (placed) { copy.transform.position = position; copy.transform.rotation = rotation; }
-			if (copy.activeInHierarchy) Engine.Activate(copy);
+			// Joining the scene wakes the copy (SetParent does it for a child).
+			if (parent != null) copy.transform.SetParent(parent, false);
+			else
+			{
+				Engine.AddRoot(copy);
+				if (copy.activeInHierarchy) Engine.Activate(copy);
+			}
 			return map[original];
 		}
 
