@@ -76,7 +76,6 @@ namespace UnityEngine
 		public static IReadOnlyList<GameObject> Roots() => roots.ToList();
 		internal static void AddRoot(GameObject go) { go.isRoot = true; if (!roots.Contains(go)) roots.Add(go); }
 		internal static void RemoveRoot(GameObject go) { go.isRoot = false; roots.Remove(go); }
-		internal static bool InScene(GameObject root) => root.isRoot;
 
 		static List<Component> Tree(GameObject go, bool activeOnly, List<Component> into = null)
 		{

@@ -53,7 +53,6 @@ namespace UnityEngine
 	{
 		public static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-		static List<T> All<T>() where T : Component => Engine.Scene().OfType<T>().ToList();
 
 		/// <summary>The nearest enabled collider along the ray, skipping one that holds the origin.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
@@ -61,7 +60,7 @@ namespace UnityEngine
 			hitInfo = default;
 			Vector3 d = direction.normalized;
 			float best = float.MaxValue;
-			foreach (Collider c in All<Collider>().Where(c => c.Live).ToList())
+			foreach (Collider c in Engine.Scene().OfType<Collider>().Where(c => c.Live).ToList())
 			{
 				c.Bounds(out Vector3 min, out Vector3 max);
 				if (Inside(origin, min, max)) continue;

@@ -23,7 +23,7 @@ namespace UnityEngine
 		{
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
 			bool wasActive = gameObject.activeInHierarchy;
-			bool inScene = parent_ is null ? gameObject.isRoot : Engine.InScene(root.gameObject);
+			bool inScene = root.gameObject.isRoot;
 			if (parent_ is null) Engine.RemoveRoot(gameObject); else parent_.children.Remove(this);
 			parent_ = p;
 			if (p is null) { if (inScene) Engine.AddRoot(gameObject); }
