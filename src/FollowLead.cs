@@ -23,7 +23,7 @@ public class FollowLead : MonoBehaviour
         {
             Debug.Log("移动");
             transform.LookAt(transform.GetChild(0).GetComponent<Pedestrian_Control>().lead_Transform);
-            transform.Translate(transform.forward * Time.deltaTime * 6f);
+            transform.Translate(transform.forward * Time.deltaTime * 6f, Space.World);
         }
         else       //被搬砖
         {
@@ -43,7 +43,7 @@ public class FollowLead : MonoBehaviour
                     if (gameObject == enemyList.transform.GetChild(j).GetComponent<EnemyAI_Control>().childsStore.gameObject)
                     {
                         transform.LookAt(enemyList.transform.GetChild(j));             //面向 路人甲
-                        transform.Translate(transform.forward * Time.deltaTime * 6);           //移动
+                        transform.Translate(transform.forward * Time.deltaTime * 6, Space.World);           //移动
                     }
                 }
             }

@@ -75,9 +75,9 @@ public class GoManager : MonoBehaviour
         {
             mayPointList.Add(genericpPoint.GetChild(i));
         }
-        if (AllManager.day != DateTime.Now.Day)
+        if (AllManager.day != (DateTime.Today - DateTime.MinValue).Days)
         {
-            AllManager.day = DateTime.Now.Day;
+            AllManager.day = (DateTime.Today - DateTime.MinValue).Days;
             AllManager.capGetCount = 0;
             SaveJson();
             print("新的一天又开始了");

@@ -86,6 +86,7 @@ public class MainScene : MonoBehaviour
         // json[0][0] needs a root whose first entry itself has a first entry, or indexing throws.
         StreamReader reader = new StreamReader(Application.dataPath + "/Resources/moreLangusge.json");//实例化一个reader对象依据文件流通过操作文件对象返回文件路径（读取路径下的文件）
         string jsonStr = reader.ReadToEnd();
+        reader.Close();
 
         print("JSON的string" + jsonStr);
         json = JsonMapper.ToObject(jsonStr);

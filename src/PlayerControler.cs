@@ -158,8 +158,10 @@ public class PlayerControler : MonoBehaviour
                     isTriggerClick = false;
                     isTriggerDublueClick = false;
                 }
-
-                isTriggerClick = true;
+                else
+                {
+                    isTriggerClick = true;
+                }
             }
 
         }

@@ -31,6 +31,8 @@ public class Setting_UI : MonoBehaviour
 			AllManager.isAudio = false;
 			bgAudioSoure.Pause();
 		}
+		music1.SetActive(ison);
+		music2.SetActive(!ison);
 		GoManager._instance.SaveJson();
 	}
 	public void OnShakeToggle(bool ison)

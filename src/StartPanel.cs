@@ -148,6 +148,7 @@ public class StartPanel : MonoBehaviour
         print("语言jSON++++" + Application.dataPath);
         StreamReader sr = new StreamReader(Application.dataPath + "/Resources/moreLangusge.json");
         string jsonStr = sr.ReadToEnd();
+        sr.Close();
         print("JSON的string" + jsonStr);
         json = JsonMapper.ToObject(jsonStr);
         print("语言jSON" + json[0][0]);

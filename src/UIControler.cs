@@ -228,6 +228,7 @@ public class UIControler : MonoBehaviour
         print("语言jSON++++" + Application.dataPath);
         StreamReader sr = new StreamReader(Application.dataPath + "/Resources/moreLangusge.json");
         string str = sr.ReadToEnd();
+        sr.Close();
         print("JSON的string" + str);
         json = JsonMapper.ToObject(str);
         print("语言jSON" + json[0][0]);

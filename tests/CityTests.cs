@@ -173,6 +173,25 @@ public class CityTests : GameTest
 	}
 
 	[Fact]
+	public void C5_EachCrowdWalksStraightToItsLeader()
+	{
+		Start("MainScene");
+		Transform enemy = Enemies().First().transform;
+		Transform enemyStore = enemy.GetComponent<EnemyAI_Control>().childsStore;
+		enemyStore.position = enemy.position + new Vector3(-20, 0, 0);
+		Wait(1);
+		Assert.True(Vector3.Distance(enemyStore.position, enemy.position) < 15);
+
+		Press("startBtn");
+		Bring(3);
+		Wait(0.05f);
+		Transform store = GoManager._instance.playerChlidGo;
+		store.position = Player.transform.position + new Vector3(-20, 0, 0);
+		Wait(1);
+		Assert.True(Vector3.Distance(store.position, Player.transform.position) < 15);
+	}
+
+	[Fact]
 	public void C5_TheLargerLeaderTakesTheSmallerOnesCrowdAndCount()
 	{
 		EnemyAI_Control enemy = Meet(3, 2);
@@ -285,19 +304,19 @@ public class CityTests : GameTest
 		Start("MainScene");
 		Assert.False(AllManager.isAudio);
 		Assert.Equal(10, AllManager.capLockList.Count);
-		Assert.Equal(DateTime.Now.Day, AllManager.day);
+		Assert.Equal((DateTime.Today - DateTime.MinValue).Days, AllManager.day);
 	}
 
 	[Fact]
 	public void C10_ANewDayResetsTheDailyUnlockCount()
 	{
-		int yesterday = DateTime.Now.Day == 1 ? 2 : DateTime.Now.Day - 1;
+		int today = (DateTime.Today - DateTime.MinValue).Days;
 		File.WriteAllText(Path.Combine(data, "Json.json"), "{\"save_playerName\":\"x\",\"save_topScore\":3,\"save_isAudio\":true,\"save_isShake\":true,"
-			+ "\"save_selectCapNum\":1,\"save_capLockList\":[false,true,true,true,true,true,true,true,true,true],\"save_day\":" + yesterday + ",\"save_capGetCount\":2}");
+			+ "\"save_selectCapNum\":1,\"save_capLockList\":[false,true,true,true,true,true,true,true,true,true],\"save_day\":" + (today - 1) + ",\"save_capGetCount\":2}");
 		Start("MainScene");
 		Assert.Equal(0, AllManager.capGetCount);
 		Assert.Equal(3, AllManager.topScore);
-		Assert.Contains("\"save_day\":" + DateTime.Now.Day + ",", SaveFile);
+		Assert.Contains("\"save_day\":" + today + ",", SaveFile);
 	}
 
 	[Fact]
