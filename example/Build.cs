@@ -69,11 +69,7 @@ public static class Build
 			else if (t == typeof(Sprite[])) made = Enumerable.Range(0, 12).Select(i => new Sprite { name = f.Name + i }).ToArray();
 			else if (t == typeof(Material[])) made = Materials(f.Name, 12);
 			else if (t.Assembly == typeof(Object).Assembly && typeof(Component).IsAssignableFrom(t))
-			{
-				GameObject go = Obj(f.Name, script.transform);
-				if (t == typeof(Button)) Add<Image>(go);
-				made = typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);
-			}
+				made = typeof(Build).GetMethod("Child").MakeGenericMethod(t).Invoke(null, new object[] { script.transform, f.Name, true });
 			if (made != null) f.SetValue(script, made);
 		}
 		return script;

@@ -75,9 +75,10 @@ public class GoManager : MonoBehaviour
         {
             mayPointList.Add(genericpPoint.GetChild(i));
         }
-        if (AllManager.day != (DateTime.Today - DateTime.MinValue).Days)
+        int today = (DateTime.Today - DateTime.MinValue).Days;
+        if (AllManager.day != today)
         {
-            AllManager.day = (DateTime.Today - DateTime.MinValue).Days;
+            AllManager.day = today;
             AllManager.capGetCount = 0;
             SaveJson();
             print("新的一天又开始了");
