@@ -84,10 +84,10 @@ public class GameOverPanel : MonoBehaviour {
 			if (GoManager._instance.playerList[i].GetComponent<Player_Control>() != null)
 			{
 				child.GetComponent<Image>().sprite =itemSprite;
-				(child.Find("Image").GetComponent<Image>()).color = Color.white;
-				(child.Find("takeCount").GetComponent<Text>()).color = Color.white;
-				(child.Find("x").GetComponent<Text>()).color = Color.white;
-				(child.Find("name").GetComponent<Text>()).color = Color.white;
+				child.Find("Image").GetComponent<Image>().color = Color.white;
+				child.Find("takeCount").GetComponent<Text>().color = Color.white;
+				child.Find("x").GetComponent<Text>().color = Color.white;
+				child.Find("name").GetComponent<Text>().color = Color.white;
 				child.Find("takeCount").GetComponent<Text>().text = GoManager._instance.playerList[i].GetComponent<Player_Control>().takeCount.ToString();
 				child.Find("name").GetComponent<Text>().text = AllManager.playerName;
 				if (!GoManager._instance.playerList[i].GetComponent<Player_Control>().isPlayerBeing)

@@ -254,7 +254,7 @@ public class GoManager : MonoBehaviour
         List<int> nlist = new List<int> { };
 
         // The player's name is seeded into the used list so no enemy gets the same name.
-        list.Add(AllManager.playerName.ToString());
+        list.Add(AllManager.playerName);
         print("创建敌人_111");
         for (int i = 0; i < enemyCount; i++)
         {
@@ -323,7 +323,7 @@ public class GoManager : MonoBehaviour
             } while (!isOnly);
             nlist.Add(index);
 
-            GameObject go = (Resources.Load("Enemy1") as GameObject);
+            GameObject go = Resources.Load("Enemy1") as GameObject;
             //给标记点创建enemy
 
             GameObject pedefa = Instantiate(go, enemys);

@@ -126,7 +126,7 @@ public class MainScene : MonoBehaviour
         // Shrinks to 80% for one second, then returns to full size.
         moreGamesBtn.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         yield return new WaitForSeconds(1f);
-        moreGamesBtn.transform.localScale = new Vector3(1f, 1f, 1f);
+        moreGamesBtn.transform.localScale = Vector3.one;
     }
 
     /// <summary>

@@ -80,7 +80,7 @@ public class PlayerControler : MonoBehaviour
         AnimationClip ac = animator.runtimeAnimatorController.animationClips[4];
         AnimationEvent evt = new AnimationEvent();
         evt.functionName = "PlayRun";
-        evt.time = (ac.length * 1.0f);
+        evt.time = ac.length;
         ac.AddEvent(evt);
     }
 

@@ -101,8 +101,8 @@ public class StartPanel : MonoBehaviour
             }
         }
 
-        nameInputFile.text = AllManager.playerName.ToString();
-        nameText.text = AllManager.playerName.ToString();
+        nameInputFile.text = AllManager.playerName;
+        nameText.text = AllManager.playerName;
         playerCs = player.GetComponent<Player_Control>();
         //获取顶级得分,并显示
         topScoreLabel.text = AllManager.topScore.ToString();
@@ -241,7 +241,7 @@ public class StartPanel : MonoBehaviour
         AllManager.selectCapNum = playerCapNum;
         UIManager._instance.timer.SetActive(true);
         UIManager._instance.StartTimer();
-        playerCs.nameLabel.text = AllManager.playerName.ToString();
+        playerCs.nameLabel.text = AllManager.playerName;
         player.GetComponent<Player_Control>().PalyerStart();
         // Deactivating this panel stops every coroutine it started, including the ad cooldown
         // timers still waiting.
