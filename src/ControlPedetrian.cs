@@ -11,9 +11,6 @@ public class ControlPedetrian : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        for (int i = 0;i<transform.childCount;i++)
-        {
-          
-        }
+        
     }
 }

@@ -70,9 +70,6 @@ public class PlayerControler : MonoBehaviour
     }
     void Start()
     {
-        for (int i = 0; i < animator.runtimeAnimatorController.animationClips.Length; i++)
-        {
-        }
         SDKManager._instance.isDie = false;
 
 

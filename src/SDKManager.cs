@@ -95,16 +95,7 @@ public class SDKManager : MonoBehaviour
 	//广告回调事件
 	public bool IsShowAd()
 	{
-		bool show = false;
-		if (timerNum >= adInterval)
-		{
-			show = true;
-		}
-		else
-		{
-			show = false;
-		}
-		return show;
+		return timerNum >= adInterval;
 	}
 	/// <summary>
 	/// The string argument is unused; the signature matches callbacks that pass a message.

@@ -154,24 +154,22 @@ public class UIControler : MonoBehaviour
         // A new random name is picked on every start. The index comes from
         // AllManager.enemyNameArray's length but is also used on the English array, so both arrays
         // must be the same length.
+        int nameIndex = UnityEngine.Random.Range(0, AllManager.enemyNameArray.Length);
+        if (languageType == 0)
         {
-            int nameIndex = UnityEngine.Random.Range(0, AllManager.enemyNameArray.Length);
-            if (languageType == 0)
+            if (AllManager.enemyNameArray[nameIndex] != null)
             {
-                if (AllManager.enemyNameArray[nameIndex] != null)
-                {
-                    PlayerPrefs.SetString("playerName", AllManager.enemyNameArray[nameIndex]);
-                }
+                PlayerPrefs.SetString("playerName", AllManager.enemyNameArray[nameIndex]);
             }
-            else
-            {
-                if (AllManager.enemyNameArrayEnglish[nameIndex] != null)
-                {
-                    PlayerPrefs.SetString("playerName", AllManager.enemyNameArrayEnglish[nameIndex]);
-                }
-            }
-            SDKManager._instance.playerName = PlayerPrefs.GetString("playerName");
         }
+        else
+        {
+            if (AllManager.enemyNameArrayEnglish[nameIndex] != null)
+            {
+                PlayerPrefs.SetString("playerName", AllManager.enemyNameArrayEnglish[nameIndex]);
+            }
+        }
+        SDKManager._instance.playerName = PlayerPrefs.GetString("playerName");
         if (languageType == 0)
         {
             inputField.text = SDKManager._instance.playerName;
