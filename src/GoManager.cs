@@ -238,9 +238,9 @@ public class GoManager : MonoBehaviour
         // genericpPoint.
         for (int i = 0; i < mayPointList.Count; i++)
         {
-            GameObject pefa = Instantiate(Resources.Load("Pedestrian1") as GameObject, pedestrianList);
-            pefa.transform.localPosition = mayPointList[i].position;
-            pefa.transform.localRotation = mayPointList[i].localRotation;
+            GameObject pedestrian = Instantiate(Resources.Load("Pedestrian1") as GameObject, pedestrianList);
+            pedestrian.transform.localPosition = mayPointList[i].position;
+            pedestrian.transform.localRotation = mayPointList[i].localRotation;
         }
         pedCerateCount++;
     }
@@ -250,11 +250,11 @@ public class GoManager : MonoBehaviour
     /// </summary>
     private void CreateEnemys()
     {
-        List<string> list = new List<string> { };
-        List<int> nlist = new List<int> { };
+        List<string> usedNames = new List<string> { };
+        List<int> usedPoints = new List<int> { };
 
-        // The player's name is seeded into the used list so no enemy gets the same name.
-        list.Add(AllManager.playerName);
+        // The player's name is seeded into usedNames so no enemy gets the same name.
+        usedNames.Add(AllManager.playerName);
         print("创建敌人_111");
         for (int i = 0; i < enemyCount; i++)
         {
@@ -269,9 +269,9 @@ public class GoManager : MonoBehaviour
                 // must be at least as long as each other's index range used here.
                 if (languageType == 0)
                 {
-                    for (int j = 0; j < list.Count; j++)
+                    for (int j = 0; j < usedNames.Count; j++)
                     {
-                        if (list[j].Equals(AllManager.enemyNameArray[num]))
+                        if (usedNames[j].Equals(AllManager.enemyNameArray[num]))
                         {
                             isOnly = false;
                             num = UnityEngine.Random.Range(0, AllManager.enemyNameArray.Length);
@@ -281,13 +281,13 @@ public class GoManager : MonoBehaviour
                     }
                     if (!isOnly)
                         continue;
-                    list.Add(AllManager.enemyNameArray[num]);
+                    usedNames.Add(AllManager.enemyNameArray[num]);
                 }
                 else
                 {
-                    for (int j = 0; j < list.Count; j++)
+                    for (int j = 0; j < usedNames.Count; j++)
                     {
-                        if (list[j].Equals(AllManager.enemyNameArrayEnglish[num]))
+                        if (usedNames[j].Equals(AllManager.enemyNameArrayEnglish[num]))
                         {
                             isOnly = false;
                             num = UnityEngine.Random.Range(0, AllManager.enemyNameArrayEnglish.Length);
@@ -298,7 +298,7 @@ public class GoManager : MonoBehaviour
                     if (!isOnly)
                         continue;
 
-                    list.Add(AllManager.enemyNameArrayEnglish[num]);
+                    usedNames.Add(AllManager.enemyNameArrayEnglish[num]);
                 }
             } while (!isOnly);
 
@@ -311,9 +311,9 @@ public class GoManager : MonoBehaviour
             do
             {
                 isOnly = true;
-                for (int j = 0; j < nlist.Count; j++)
+                for (int j = 0; j < usedPoints.Count; j++)
                 {
-                    if (nlist[j] == index)
+                    if (usedPoints[j] == index)
                     {
                         isOnly = false;
                         index = UnityEngine.Random.Range(0, mayPointList.Count);
@@ -321,18 +321,18 @@ public class GoManager : MonoBehaviour
                     }
                 }
             } while (!isOnly);
-            nlist.Add(index);
+            usedPoints.Add(index);
 
-            GameObject go = Resources.Load("Enemy1") as GameObject;
+            GameObject enemyPrefab = Resources.Load("Enemy1") as GameObject;
             //给标记点创建enemy
 
-            GameObject pedefa = Instantiate(go, enemys);
-            pedefa.name = go.name + i;
+            GameObject enemy = Instantiate(enemyPrefab, enemys);
+            enemy.name = enemyPrefab.name + i;
             // Enemies are created inactive; something else must enable them.
-            pedefa.SetActive(false);
+            enemy.SetActive(false);
 
 
-            EnemyAI_Control enemyCS = pedefa.GetComponent<EnemyAI_Control>();
+            EnemyAI_Control enemyCS = enemy.GetComponent<EnemyAI_Control>();
             if (languageType == 0)
             {
                 enemyCS.enemyName = AllManager.enemyNameArray[num];
@@ -353,8 +353,8 @@ public class GoManager : MonoBehaviour
             // needs at least enemyCount+1 children.
             enemyCS.childsStore = followers.GetChild(i + 1);
 
-            pedefa.transform.localPosition = mayPointList[index].position;
-            playerList.Add(pedefa.transform);
+            enemy.transform.localPosition = mayPointList[index].position;
+            playerList.Add(enemy.transform);
 
         }
     }
@@ -370,9 +370,9 @@ public class GoManager : MonoBehaviour
             ///给标记点创建行人
             for (int i = 0; i < mayPointList.Count; i++)
             {
-                GameObject pefa = Instantiate(Resources.Load("Pedestrian1") as GameObject);
-                pefa.transform.SetParent(pedestrianList);
-                pefa.transform.localPosition = mayPointList[i].position;
+                GameObject pedestrian = Instantiate(Resources.Load("Pedestrian1") as GameObject);
+                pedestrian.transform.SetParent(pedestrianList);
+                pedestrian.transform.localPosition = mayPointList[i].position;
             }
             print("低于100,创建路人");
         }
@@ -420,9 +420,9 @@ public class GoManager : MonoBehaviour
             //与第一个交换
             if (index != i)
             {
-                Transform transform = playerList[i];
+                Transform swap = playerList[i];
                 playerList[i] = playerList[index];
-                playerList[index] = transform;
+                playerList[index] = swap;
             }
         }
         // Rank is 1-based, so a player sorted to index 0 gets rank 1.

@@ -665,7 +665,7 @@ public class UIControler : MonoBehaviour
                 Manager._instance.enemyPosList1[i] = new Vector3(disX, 0, disZ);
             }
         }
-        List<string> list = new List<string>();
+        List<string> usedNames = new List<string>();
         for (int i = 0; i < Manager._instance.enemyPosList1.Length; i++)
         {
             GameObject obj = Instantiate(enemy);
@@ -681,28 +681,28 @@ public class UIControler : MonoBehaviour
             {
                 // Only one retry is made when a name clashes, and the retried name is not checked
                 // again, so two enemies can still end up with the same name.
-                for (int m = 0; m < list.Count; m++)
+                for (int m = 0; m < usedNames.Count; m++)
                 {
-                    if (list[m].Equals(SDKManager._instance.enemyNameArray[nameIndex]))
+                    if (usedNames[m].Equals(SDKManager._instance.enemyNameArray[nameIndex]))
                     {
                         nameIndex = UnityEngine.Random.Range(0, SDKManager._instance.enemyNameArray.Length);
                         break;
                     }
                 }
-                list.Add(SDKManager._instance.enemyNameArray[nameIndex]);
+                usedNames.Add(SDKManager._instance.enemyNameArray[nameIndex]);
                 e.nameLabel.text = SDKManager._instance.enemyNameArray[nameIndex];
             }
             else
             {
-                for (int m = 0; m < list.Count; m++)
+                for (int m = 0; m < usedNames.Count; m++)
                 {
-                    if (list[m].Equals(SDKManager._instance.enemyNameArrayEnglish[nameIndex]))
+                    if (usedNames[m].Equals(SDKManager._instance.enemyNameArrayEnglish[nameIndex]))
                     {
                         nameIndex = UnityEngine.Random.Range(0, SDKManager._instance.enemyNameArrayEnglish.Length);
                         break;
                     }
                 }
-                list.Add(SDKManager._instance.enemyNameArrayEnglish[nameIndex]);
+                usedNames.Add(SDKManager._instance.enemyNameArrayEnglish[nameIndex]);
                 e.nameLabel.text = SDKManager._instance.enemyNameArrayEnglish[nameIndex];
             }
         }
