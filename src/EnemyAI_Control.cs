@@ -71,7 +71,7 @@ public class EnemyAI_Control : MonoBehaviour
         if (joined.Count + eaten > 0)
         {
             GoManager._instance.TakeCountSort();
-            GoManager._instance.DetectionCeratePedestrian();
+            GoManager._instance.DetectionCreatePedestrian();
         }
     }
 }

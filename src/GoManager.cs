@@ -26,7 +26,7 @@ public class GoManager : MonoBehaviour
     //路人的批次数
     int batchNum;
     //创建路人的计数
-    int pedCerateCount;
+    int pedCreateCount;
     //敌人创建的数量
     int enemyCount = 9;
 
@@ -110,8 +110,8 @@ public class GoManager : MonoBehaviour
         for (int i = 0; i < 4; i++)
         {
             // Four pedestrian waves are scheduled at 0, 4, 8 and 12 seconds; each call fills every
-            // marker point once and bumps pedCerateCount.
-            Invoke("InitCeratePedestrian", time);
+            // marker point once and bumps pedCreateCount.
+            Invoke("InitCreatePedestrian", time);
             time += 4;
         }
 
@@ -232,7 +232,7 @@ public class GoManager : MonoBehaviour
     /// <summary>
     ///初始化生成路人
     /// </summary>
-    private void InitCeratePedestrian()
+    private void InitCreatePedestrian()
     {
         // One pedestrian per marker point, so a wave's size equals the number of children under
         // genericpPoint.
@@ -242,7 +242,7 @@ public class GoManager : MonoBehaviour
             pedestrian.transform.localPosition = mayPointList[i].position;
             pedestrian.transform.localRotation = mayPointList[i].localRotation;
         }
-        pedCerateCount++;
+        pedCreateCount++;
     }
 
     /// <summary>
@@ -362,10 +362,10 @@ public class GoManager : MonoBehaviour
     /// <summary>
     /// 检查路人数量，不够就发动创建
     /// </summary>
-    public void DetectionCeratePedestrian()
+    public void DetectionCreatePedestrian()
     {
         // Refill only after the first two waves have run and the pedestrian count is under 140.
-        if (pedestrianList.childCount < 140 && pedCerateCount >= 2)
+        if (pedestrianList.childCount < 140 && pedCreateCount >= 2)
         {
             ///给标记点创建行人
             for (int i = 0; i < mayPointList.Count; i++)
@@ -500,7 +500,7 @@ public class GoManager : MonoBehaviour
     /// 创建人物特效
     /// </summary>
     /// <param name="target"></param>
-    public void CerateCharacterEffect(Transform target)
+    public void CreateCharacterEffect(Transform target)
     {
         GameObject go = Instantiate(Resources.Load("CharacterEffect") as GameObject, target);
         // Height is pinned to 0.15 in world space regardless of the target's height; the effect is
@@ -646,11 +646,11 @@ public class GoManager : MonoBehaviour
             {
                 if (languageType == 0)
                 {
-                    ShowHnit("今日领取次数已上限，明天再来吧！");
+                    ShowHint("今日领取次数已上限，明天再来吧！");
                 }
                 else
                 {
-                    ShowHnit("Today is limited, come tomorrow!");
+                    ShowHint("Today is limited, come tomorrow!");
                 }
             }
             else
@@ -662,11 +662,11 @@ public class GoManager : MonoBehaviour
         {
             if (languageType == 0)
             {
-                ShowHnit("完成一局游戏后才能领取！");
+                ShowHint("完成一局游戏后才能领取！");
             }
             else
             {
-                ShowHnit("Get after one Game!");
+                ShowHint("Get after one Game!");
             }
             
         }
@@ -691,7 +691,7 @@ public class GoManager : MonoBehaviour
     /// 显示提示
     /// </summary>
     /// <param name="text"></param>
-    public void ShowHnit(string text)
+    public void ShowHint(string text)
     {
         // Only one hint at a time: a new one is dropped while an object named "hint" remains, for
         // up to 3 seconds.

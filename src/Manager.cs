@@ -42,9 +42,9 @@ public class Manager : MonoBehaviour
 	{
 		if (GameObject.Find("SDKManager") == null)
 		{
-			GameObject SDKPerfabs = Resources.Load("SDKManager") as GameObject;
-			GameObject SDKEntity = Instantiate(SDKPerfabs);
-			SDKEntity.name = SDKPerfabs.name;
+			GameObject SDKPrefab = Resources.Load("SDKManager") as GameObject;
+			GameObject SDKEntity = Instantiate(SDKPrefab);
+			SDKEntity.name = SDKPrefab.name;
 		}
 		audioSource = GetComponent<AudioSource>();
 		_instance = this;
@@ -186,7 +186,7 @@ public class Manager : MonoBehaviour
 
 	public void ShowPopupHint(string Msg)
 	{
-		SDKManager._instance.ShowHnit(Msg);
+		SDKManager._instance.ShowHint(Msg);
 	}
 
 	public void InterstitialPlay(int ggtp)

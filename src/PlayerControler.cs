@@ -30,7 +30,7 @@ public class PlayerControler : MonoBehaviour
     /// <summary>
     /// 判断连击
     /// </summary>
-    bool isTriggerDublueClick;
+    bool isTriggerDoubleClick;
 
     /// <summary>
     /// 撞击敌人的几率
@@ -52,7 +52,7 @@ public class PlayerControler : MonoBehaviour
     public bool isMustGetOut;
 
     [HideInInspector]
-    public Transform terget;
+    public Transform target;
     public ETCJoystick etc;
 
     /// <summary>
@@ -107,7 +107,7 @@ public class PlayerControler : MonoBehaviour
             UIControler.instence.stuggleImg.SetActive(false);
         }
 
-        EnemyAnim(terget, new Vector3(0.769f, 2.063f, -0.643f));
+        EnemyAnim(target, new Vector3(0.769f, 2.063f, -0.643f));
 
         if (isTriggerClick)
         {
@@ -126,26 +126,26 @@ public class PlayerControler : MonoBehaviour
             // on frame rate.
             if (Random.Range(1, 500) == 1)
             {
-                terget.transform.SetParent(UIControler.instence.enemys.transform);
-                Rigidbody rg = terget.gameObject.AddComponent<Rigidbody>();
+                target.transform.SetParent(UIControler.instence.enemys.transform);
+                Rigidbody rg = target.gameObject.AddComponent<Rigidbody>();
                 rg.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
-                terget.transform.GetComponent<CapsuleCollider>().enabled = true;
+                target.transform.GetComponent<CapsuleCollider>().enabled = true;
                 if (transform.childCount < 3)
                 {
                     animator.SetInteger("isrun", 0);
                 }
-                if (terget.GetComponent<EnemyControl>() != null)
+                if (target.GetComponent<EnemyControl>() != null)
                 {
-                    terget.GetComponent<EnemyControl>().RecoverRun();
+                    target.GetComponent<EnemyControl>().RecoverRun();
                 }
 
-                terget = null;
+                target = null;
 
             }
             if (Input.GetMouseButtonDown(0))
             {
                 // A second tap while the double-click window is open throws the held enemy.
-                if (isTriggerDublueClick)
+                if (isTriggerDoubleClick)
                 {
                     clickTimer = 0;
                     isThrow = true;
@@ -153,7 +153,7 @@ public class PlayerControler : MonoBehaviour
                     animator.SetInteger("isrun2", 1);
                     Invoke("ThrowComplete", 0.2f);
                     isTriggerClick = false;
-                    isTriggerDublueClick = false;
+                    isTriggerDoubleClick = false;
                 }
                 else
                 {
@@ -213,7 +213,7 @@ public class PlayerControler : MonoBehaviour
     {
         SDKManager._instance.Shake();
         t.transform.parent = transform;
-        terget = t.transform;
+        target = t.transform;
         isEnemyAnim = true;
         t.transform.localEulerAngles = new Vector3(-138.71f, 88.519f, 0.71f);
         t.transform.GetComponent<CapsuleCollider>().enabled = false;
@@ -256,7 +256,7 @@ public class PlayerControler : MonoBehaviour
     {
 
         // Finds the child by its clone name; the throw only happens if that name matches.
-        if ((isThrow && transform.Find("enemy(Clone)") != null) && terget != null)
+        if ((isThrow && transform.Find("enemy(Clone)") != null) && target != null)
         {
             Rigidbody rg = transform.Find("enemy(Clone)").gameObject.AddComponent<Rigidbody>();
             transform.Find("enemy(Clone)").parent = transform.parent;
@@ -304,7 +304,7 @@ public class PlayerControler : MonoBehaviour
         // depends on frame rate.
         if (clickTimer < 40)
         {
-            isTriggerDublueClick = true;
+            isTriggerDoubleClick = true;
             return;
         }
 
@@ -312,7 +312,7 @@ public class PlayerControler : MonoBehaviour
         {
             clickTimer = 0;
             isTriggerClick = false;
-            isTriggerDublueClick = false;
+            isTriggerDoubleClick = false;
         }
     }
 

@@ -35,7 +35,7 @@ public class Player_Control : MonoBehaviour
     /// <summary>
     /// 开始游戏：打开敌人、摇杆和信息面板
     /// </summary>
-    public void PalyerStart()
+    public void PlayerStart()
     {
         Transform enemyList = GameObject.Find("EnemyList").transform;
         for (int i = 0; i < enemyList.childCount; i++)
@@ -73,7 +73,7 @@ public class Player_Control : MonoBehaviour
         foreach (Transform pedestrian in joined)
         {
             takeCount++;
-            GoManager._instance.CerateCharacterEffect(pedestrian);
+            GoManager._instance.CreateCharacterEffect(pedestrian);
             AudioManager._instance.InfectMusic_Play();
             if (AllManager.isShake)
             {
@@ -86,7 +86,7 @@ public class Player_Control : MonoBehaviour
         {
             takeCountLabel.text = takeCount.ToString();
             GoManager._instance.TakeCountSort();
-            GoManager._instance.DetectionCeratePedestrian();
+            GoManager._instance.DetectionCreatePedestrian();
         }
     }
 }

@@ -145,16 +145,16 @@ public class SDKManager : MonoBehaviour
 		UIControler.instence.jlAddLvButton.SetActive(false);
 		if (languageType == 0)
 		{
-			ShowHnit("捕捉能力已增强");//普通提示界面
+			ShowHint("捕捉能力已增强");//普通提示界面
 		}
 		else
 		{
-			ShowHnit("Capture capability has been enhanced");
+			ShowHint("Capture capability has been enhanced");
 		}
 		print("增加捕捉概率领取成功");
 	}
 	//信息提示接口方法
-	public void ShowHnit(string text)
+	public void ShowHint(string text)
 	{
 		if (canvas.transform.Find("hint") != null) return;
 		GameObject prefab = Resources.Load("hint") as GameObject;

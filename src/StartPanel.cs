@@ -83,20 +83,20 @@ public class StartPanel : MonoBehaviour
     void Start()
     {
         //开始的时候，名字随机取值
-        int rendomIndex = Random.Range(0, AllManager.enemyNameArray.Length);
+        int randomIndex = Random.Range(0, AllManager.enemyNameArray.Length);
         if (languageType == 0)
         {
-            if (AllManager.enemyNameArray[rendomIndex] != null)
+            if (AllManager.enemyNameArray[randomIndex] != null)
             {
-                AllManager.playerName = AllManager.enemyNameArray[rendomIndex];
+                AllManager.playerName = AllManager.enemyNameArray[randomIndex];
                 GoManager._instance.SaveJson();
             }
         }
         else
         {
-            if (AllManager.enemyNameArrayEnglish[rendomIndex] != null)
+            if (AllManager.enemyNameArrayEnglish[randomIndex] != null)
             {
-                AllManager.playerName = AllManager.enemyNameArrayEnglish[rendomIndex];
+                AllManager.playerName = AllManager.enemyNameArrayEnglish[randomIndex];
                 GoManager._instance.SaveJson();
             }
         }
@@ -223,11 +223,11 @@ public class StartPanel : MonoBehaviour
         {
             if (languageType == 0)
             {
-                GoManager._instance.ShowHnit("该道具还未解锁！");
+                GoManager._instance.ShowHint("该道具还未解锁！");
             }
             else
             {
-                GoManager._instance.ShowHnit("Not Unlock！");
+                GoManager._instance.ShowHint("Not Unlock！");
             }
             return;
            
@@ -242,7 +242,7 @@ public class StartPanel : MonoBehaviour
         UIManager._instance.timer.SetActive(true);
         UIManager._instance.StartTimer();
         playerCs.nameLabel.text = AllManager.playerName;
-        player.GetComponent<Player_Control>().PalyerStart();
+        player.GetComponent<Player_Control>().PlayerStart();
         // Deactivating this panel stops every coroutine it started, including the ad cooldown
         // timers still waiting.
         gameObject.SetActive(false);
